@@ -212,7 +212,7 @@ public class GameOver2Interface : MonoBehaviour
 				if (playerLevel < 10)
 				{
 					SoundControllerObject.PlaySound_Voice(0);
-					GameObject StarObject = GameObject.Find("Stars/Level" + playerLevel);
+					StarObject = GameObject.Find("Stars/Level" + playerLevel);
 					StarObject.transform.localPosition = new Vector3(0f, 0f, 0f);
 					StarObject.transform.localScale = StarObject.transform.localScale * 1.75f;
 					playerTitle.transform.localScale = playerTitle.transform.localScale * 1.75f;
