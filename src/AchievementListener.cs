@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class AchievementListener : ScriptableObject {
 
-	/// <summary>
-	/// These report methods do nothing as shown.
-	/// </summary>
 	public static void ReportAchievement(string achievementID, double achievementProgress)
 	{
+		Social.ReportProgress(achievementID, achievementProgress, success => Debug.Log("Social: Reported " + achievementID + (success ? " succeeded" : " failed")));
 	}
 	
 	public static void ReportLeaderboardScore(string leaderboardID, long score)
 	{	
+		Social.ReportScore(score, leaderboardID, success => Debug.Log("Social: Reported score " + score + " to " + leaderboardID + (success ? " succeeded" : " failed")));
 	}
 	
 	public static void ResetAchievements()
 	{
+		UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ResetAllAchievements(success => Debug.Log("Social: Reset achievements" + (success ? " succeeded" : " failed")));
 	}
 	
 	#region Singleton stuff

@@ -107,6 +107,7 @@ public class GameOverController : MonoBehaviour {
 	
 	IEnumerator ManageLeaderboards() {
 		// MANAGE ONLINE LEADERBOARD
+		AchievementListener.ReportLeaderboardScore(GLOBAL.LEADERBOARDID, GLOBAL.POINTS);
 	    if (SystemInfo.deviceUniqueIdentifier != string.Empty)
 	    {
             string secret = "LEADERBOARD_SECRET_PLACEHOLDER";
@@ -139,6 +140,16 @@ public class GameOverController : MonoBehaviour {
 	}
 	
 	void ManageAchievements() {
+		if (GLOBAL.ACHIEVEMENT006) AchievementListener.ReportAchievement("Achievement006", 100.0);
+		if (GLOBAL.ACHIEVEMENT041) AchievementListener.ReportAchievement("Achievement041", 100.0);
+		if (GLOBAL.ACHIEVEMENT043) AchievementListener.ReportAchievement("Achievement043", 100.0);
+		if (GLOBAL.ACHIEVEMENT044) AchievementListener.ReportAchievement("Achievement044", 100.0);
+		if (GLOBAL.ACHIEVEMENT046) AchievementListener.ReportAchievement("Achievement046", 100.0);
+		if (GLOBAL.ACHIEVEMENT047) AchievementListener.ReportAchievement("Achievement047", 100.0);
+		if (GLOBAL.ACHIEVEMENT048) AchievementListener.ReportAchievement("Achievement048", 100.0);
+		if (GLOBAL.ACHIEVEMENT049) AchievementListener.ReportAchievement("Achievement049", 100.0);
+		if (GLOBAL.ACHIEVEMENT050) AchievementListener.ReportAchievement("Achievement050", 100.0);
+		if (GLOBAL.ACHIEVEMENT052) AchievementListener.ReportAchievement("Achievement052", 100.0);
 		// First Time Played, unlock AimShot
 		if (STATS.GAMESPLAYED >= 1) {
 			if (SaveGame.GetInt("PERK_AIMSHOT_UNLOCKED", 0) == 0) {

@@ -1,0 +1,97 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public class ReportTests : GameTest
+{
+	/// <summary>A round that ended with 12345 points at 45.34 s and 7 kills, with missions 1 to 3 active.</summary>
+	static void RoundEnded()
+	{
+		GLOBAL.POINTS = 12345;
+		GLOBAL.TIMER = 45.34f;
+		GLOBAL.ENEMYKILLPERROUND = 7;
+		for (int i = 1; i <= 3; i++) SaveGame.SetInt("ACTIVEMISSION" + i, i);
+	}
+
+	[Fact]
+	public void TheReportShowsTheRoundSavesItSettlesMissionsAndUnlocksThePerkOfTheFirstGame()
+	{
+		RoundEnded();
+		GLOBAL.X128COMBO = true;
+		STATS.XP = 2;
+		Engine.Load("GameOver");
+		Engine.Step();
+
+		Assert.Equal("12.345", Find<TextMesh>("LabelHighscore").text);
+		Assert.Equal("0:45.3", Find<TextMesh>("LabelTime").text);
+		Assert.Equal("7", Find<TextMesh>("LabelEnemyKill").text);
+		SaveGame.DeleteAll();
+		SaveGame.Load();
+		Assert.Equal(12345, SaveGame.GetInt("HIGHSCORE"));
+		Assert.Equal(1, SaveGame.GetInt("GAMESPLAYED"));
+		// mission 1 (x128) is done: it pays its stars, and slot 1 gets the mission after the highest active one
+		Assert.Equal(1, SaveGame.GetInt("MISSION1"));
+		Assert.Equal(0, SaveGame.GetInt("MISSION2"));
+		Assert.Equal(4, SaveGame.GetInt("ACTIVEMISSION1"));
+		Assert.Equal(2 + MissionsListener.GetMissionStars(1), SaveGame.GetInt("XP"));
+		Assert.Equal(1, SaveGame.GetInt("PERK_AIMSHOT_UNLOCKED"));
+		// the first finished game unlocks the aim-shot perk: its panel shows and time stops until OK
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(GameObject.Find("Perk_Aimshot").active);
+		Assert.Null(GameObject.Find("Perk_Firewall"));
+		Engine.Run(0.5f);
+		Assert.True(GameObject.Find("Voice3").audio.isPlaying);
+		Tap("ButtonOK");
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Run(0.2f);
+		Assert.True(GameObject.Find("Voice" + MenuSounds.GameReport_Mission).audio.isPlaying);
+		Assert.True(GameObject.Find("Voice" + MenuSounds.GameReport_Personalbest).audio.isPlaying);
+		Tap("ButtonRight");
+		Assert.Equal("GameOver2", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void MenuAndReplayFadeOutThenLoadTheirScene()
+	{
+		foreach (var (button, level) in new[] { ("ButtonMenu", "MainMenu"), ("ButtonReplay", "ItemMenu") })
+		{
+			Launch();
+			RoundEnded();
+			SaveGame.SetInt("PERK_AIMSHOT_UNLOCKED", 1);
+			Engine.Load("GameOver");
+			Engine.Step();
+			Tap(button);
+			Assert.Equal("GameOver", Application.loadedLevelName);
+			Engine.Run(GLOBAL.MENUFADESPEED);
+			Assert.Equal(level, Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void TheRoundsAchievementsAndScoreReachGameCenterAndTheMenusShowAndLogThem()
+	{
+		RoundEnded();
+		GLOBAL.ACHIEVEMENT047 = true;
+		STATS.XP = MissionsListener.GetLevelXP(3);
+		Engine.Load("GameOver");
+		Engine.Step();
+
+		IAchievement[] reported = null;
+		Social.LoadAchievements(a => reported = a);
+		Assert.Equal(new[] { "Achievement014", "Achievement035", "Achievement047" }, reported.Select(a => a.id).OrderBy(id => id));
+		Assert.All(reported, a => Assert.True(a.completed));
+		Assert.Equal(12345, Social.BestScore(GLOBAL.LEADERBOARDID));
+		Assert.Equal(1, GLOBAL.STARTUPITEM4_UNLOCKED);
+
+		PlayerPrefs.SetInt("WelcomePage", 1);
+		Engine.Load("LoadingStart");
+		Engine.Step(2);
+		Assert.Contains(Engine.Log, l => l.StartsWith("My achievements:") && l.Contains("Achievement047 100 True"));
+		Assert.Contains(Engine.Log, l => l.StartsWith("My achievement descriptions:") && l.Contains("Achievement014"));
+		Tap("ButtonGameCenterAchievements");
+		Assert.Contains(Engine.Log, l => l.StartsWith("Game Center achievements:") && l.Contains("Achievement035 100%"));
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+}
