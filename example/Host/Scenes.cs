@@ -77,6 +77,7 @@ public static partial class Scenes
 		Engine.AddScene("MainMenu", MainMenu);
 		Engine.AddScene("Tutorial", Tutorial);
 		Engine.AddScene("ItemMenu", ItemMenu);
+		Engine.AddScene("Game", Game);
 	}
 
 	public static void LoadingStart()
