@@ -81,9 +81,8 @@ public class DiskThrower : MonoBehaviour {
 				}else{
 					GLOBAL.ACTIVATEDITEM = Random.Range(3,5);
 				}
-				// Only twice the unit is taken although three times was required, so some charge
-				// stays on the gauge.
-				GLOBAL.ITEMGAUGE -= (int)(2 * GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);
+				// Takes the three units the item required.
+				GLOBAL.ITEMGAUGE -= (int)(3 * GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);
 			}else if(GLOBAL.ITEMGAUGE >= GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR){
 				GLOBAL.ACTIVATEDITEM = 1;
 				GLOBAL.ITEMGAUGE -= (int)(GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);

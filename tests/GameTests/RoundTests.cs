@@ -119,6 +119,20 @@ public class RoundTests : GameTest, IDisposable
 		Assert.False(label.gameObject.active);
 	}
 
+	[Fact]
+	public void APremiumItemTakesThreeGaugeUnits()
+	{
+		Engine.Load("Game");
+		TextMesh label = Find<TextMesh>("ItemTimerGUI");
+		Engine.Step();
+		GLOBAL.ITEMGAUGE = 300;
+		Engine.Step();
+		Assert.Equal("Item ready", label.text);
+		Space();
+		Assert.InRange(GLOBAL.ACTIVATEDITEM, 3, 4);
+		Assert.Equal(0, GLOBAL.ITEMGAUGE);
+	}
+
 	// 11 Enemies and missiles
 	static GameObject BlackHole()
 	{
