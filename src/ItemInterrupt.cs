@@ -23,6 +23,10 @@ public class ItemInterrupt : MonoBehaviour {
 		GLOBAL.ITEMREADY		= false;
 		itemTimerGUI.gameObject.active = false;
 		objTransform.position	= new Vector3(objTransform.position.x, -57.1f, objTransform.position.z);
+		// Mission 25 is judged once the sweep is over.
+		if(objectsDestroyed <= 10){
+			GLOBAL.MISSION25 = true;
+		}
 		objectsDestroyed		= 0;
 	}
 	
@@ -35,14 +39,8 @@ public class ItemInterrupt : MonoBehaviour {
 				Reset();
 			}
 			
-			// Both mission checks run every frame while active, so the at-most-10 flag is set as
-			// soon as the sweep starts.
 			if(objectsDestroyed >= 20){
 				GLOBAL.MISSION21 = true;
-			}
-			
-			if(objectsDestroyed <= 10){
-				GLOBAL.MISSION25 = true;
 			}
 			
 		}

@@ -102,10 +102,12 @@ public class RoundTests : GameTest, IDisposable
 		Space();
 		Engine.Run(0.3f);
 		Assert.True(interrupt.start);
+		Assert.False(GLOBAL.MISSION25); // judged when the sweep ends
 		Engine.Run(1.2f);
 		Assert.False(interrupt.start);
 		Assert.Equal(-57.1f, interrupt.transform.position.y);
 		Assert.Equal((3, 0, 0), (GLOBAL.ENEMYKILLPERROUND, GLOBAL.ENEMYCOUNT, GLOBAL.ACTIVATEDITEM));
+		Assert.True(GLOBAL.MISSION25);
 
 		GLOBAL.ITEMGAUGE = 100;
 		Engine.Step();
@@ -131,6 +133,21 @@ public class RoundTests : GameTest, IDisposable
 		Space();
 		Assert.InRange(GLOBAL.ACTIVATEDITEM, 3, 4);
 		Assert.Equal(0, GLOBAL.ITEMGAUGE);
+	}
+
+	[Fact]
+	public void ASweepThatDestroysMoreThanTenObjectsMissesMission25()
+	{
+		Engine.Load("Game");
+		Engine.Step();
+		MissileControl missiles = Find<MissileControl>("MissileControl");
+		missiles.InstantiateMissile(missiles.missile, new Vector3(0f, 20f, 0f), 11);
+		GLOBAL.ITEMGAUGE = 500;
+		Engine.Step();
+		Space();
+		Engine.Run(1.5f);
+		Assert.InRange(GLOBAL.MISSILESSHOTPERROUND, 11, 20);
+		Assert.False(GLOBAL.MISSION25);
 	}
 
 	// 11 Enemies and missiles
