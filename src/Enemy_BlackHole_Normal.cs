@@ -196,9 +196,8 @@ public class Enemy_BlackHole_Normal : MonoBehaviour {
 				GLOBAL.ENEMYKILLMOVINGBLACKHOLEPERROUND += 1;
 			}
 			STATS.ENEMIESKILLED_BYINTERRUPT			+= 1;
-			// Decremented even when no disk was caught, so DISKSINBLACKHOLES depends on interrupts
-			// only hitting loaded holes.
-			GLOBAL.DISKSINBLACKHOLES				-= 1;
+			// Only a hole that holds a disk gives one back.
+			if(catched){GLOBAL.DISKSINBLACKHOLES				-= 1;}
 			if(GLOBAL.ACTIVATEDITEM == 4){STATS.ENEMIESKILLED_INBULLETTIME 	+= 1;}
 			collider.gameObject.GetComponent<ItemInterrupt>().objectsDestroyed += 1;
 			

@@ -181,6 +181,18 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal(200 - 5 * GLOBAL.MISSILEDAMAGE, GLOBAL.ITEMGAUGE);
 	}
 
+	[Fact]
+	public void AnInterruptThroughAnEmptyBlackHoleLeavesNoDiskCounted()
+	{
+		GameObject hole = BlackHole();
+		GLOBAL.ITEMGAUGE = 500;
+		Engine.Step();
+		Space();
+		Engine.Run(1.5f);
+		Assert.True(hole == null);
+		Assert.Equal(0, GLOBAL.DISKSINBLACKHOLES);
+	}
+
 	// 12 Barricades
 	[Fact]
 	public void BarricadesStartAtTheirLayoutOffsetAndOnceSolidStopDisksButNotPowerDisks()
