@@ -270,9 +270,8 @@ public class DiskThrower : MonoBehaviour {
 							SoundControllerObject.PlaySound_Other(0);
 							GLOBAL.GAMEPAUSED = false;
 							Time.timeScale = 1.0F;
-							// After the first two games, replay goes through the item menu. Before
-							// that it goes to the tutorial.
-							if(STATS.GAMESPLAYED > 1){
+							// A player who has never finished a game goes to the tutorial.
+							if(STATS.GAMESPLAYED > 0){
 								Application.LoadLevel("ItemMenu");
 							}else{
 								Application.LoadLevel("Tutorial");								

@@ -243,6 +243,18 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal(("Tutorial", false, 1f), (Application.loadedLevelName, GLOBAL.GAMEPAUSED, Time.timeScale));
 	}
 
+	[Fact]
+	public void ReplayAfterOneFinishedGameGoesToTheItemMenu()
+	{
+		STATS.GAMESPLAYED = 1;
+		Engine.Load("Game");
+		Engine.Step();
+		Tap("PauseButton");
+		Tap("ButtonReplay");
+		Tap("ButtonReplayOK");
+		Assert.Equal("ItemMenu", Application.loadedLevelName);
+	}
+
 	// 14 Game over
 	[Fact]
 	public void AnEnemyAtTheFinishEndsTheRoundAndGameOverLoadsAfterTheVoice()
