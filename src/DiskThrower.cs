@@ -81,9 +81,8 @@ public class DiskThrower : MonoBehaviour {
 				}else{
 					GLOBAL.ACTIVATEDITEM = Random.Range(3,5);
 				}
-				// Only twice the unit is taken although three times was required, so some charge
-				// stays on the gauge.
-				GLOBAL.ITEMGAUGE -= (int)(2 * GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);
+				// Takes the three units the item required.
+				GLOBAL.ITEMGAUGE -= (int)(3 * GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);
 			}else if(GLOBAL.ITEMGAUGE >= GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR){
 				GLOBAL.ACTIVATEDITEM = 1;
 				GLOBAL.ITEMGAUGE -= (int)(GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR);
@@ -271,9 +270,8 @@ public class DiskThrower : MonoBehaviour {
 							SoundControllerObject.PlaySound_Other(0);
 							GLOBAL.GAMEPAUSED = false;
 							Time.timeScale = 1.0F;
-							// After the first two games, replay goes through the item menu. Before
-							// that it goes to the tutorial.
-							if(STATS.GAMESPLAYED > 1){
+							// A player who has never finished a game goes to the tutorial.
+							if(STATS.GAMESPLAYED > 0){
 								Application.LoadLevel("ItemMenu");
 							}else{
 								Application.LoadLevel("Tutorial");								

@@ -78,6 +78,7 @@ public static partial class Scenes
 		Engine.AddScene("Tutorial", Tutorial);
 		Engine.AddScene("ItemMenu", ItemMenu);
 		Engine.AddScene("GameOver", GameOver);
+		Engine.AddScene("Game", Game);
 	}
 
 	public static void LoadingStart()
