@@ -68,6 +68,16 @@ public class MenuTests : GameTest
 			Assert.Equal(level, Application.loadedLevelName);
 		}
 		Assert.DoesNotContain("Tips", Engine.LevelsLoaded);
+
+		Engine.Load("MainMenu");
+		Tap("ButtonGameCenterAchievements");
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Game Center achievements"));
+		Social.localUser.Authenticate(null);
+		Tap("ButtonGameCenterAchievements");
+		Assert.Contains(Engine.Log, l => l.StartsWith("Game Center achievements"));
+		Tap("ButtonHints");
+		Engine.Run(0.6f);
+		Assert.Equal("Tips", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
 
