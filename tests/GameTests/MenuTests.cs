@@ -6,12 +6,13 @@ using static Scenes;
 public class MenuTests : GameTest
 {
 	/// <summary>Settings: toggle pairs and reset in the normal view, OK/Cancel in the warning view, a name field.</summary>
-	static void Settings()
+	internal static void Settings()
 	{
 		GameObject normal = Obj("ViewNormal"), warning = Obj("ViewWarning");
 		GameObject[] toggles = new[] { "Sound", "SoundEffects", "Voice", "VoiceAlternate" }
 			.SelectMany((t, i) => new[] { Button("Button" + t + "On", 0f, 30f - 8f * i, normal), Button("Button" + t + "Off", 0f, 30f - 8f * i, normal) }).ToArray();
 		Button("ButtonResetGameOn", 0f, -10f, normal);
+		Button("ButtonResetGameCenterOn", 0f, -20f, normal);
 		Button("ButtonEditPlayerName", 0f, 40f, normal);
 		Button("ButtonOK", -20f, 0f, warning); Button("ButtonCancel", 20f, 0f, warning);
 		TextMesh name = Label("PlayerName", 0f, 40f);

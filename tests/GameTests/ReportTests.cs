@@ -93,5 +93,15 @@ public class ReportTests : GameTest
 		Tap("ButtonGameCenterAchievements");
 		Assert.Contains(Engine.Log, l => l.StartsWith("Game Center achievements:") && l.Contains("Achievement035 100%"));
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+
+		Engine.AddScene("Settings", MenuTests.Settings);
+		Engine.Load("Settings");
+		Engine.Step();
+		Tap("ButtonResetGameCenterOn");
+		Tap("ButtonOK");
+		Social.LoadAchievements(a => reported = a);
+		Assert.Empty(reported);
+		Assert.Equal("LoadingStart", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
 	}
 }
