@@ -31,10 +31,10 @@ public class SoundTests : GameTest
 		Assert.Equal("Background3,Voice4,EnemyKill0", Playing(sound));
 
 		PlayerPrefs.SetInt("AlternateVoice", 1);
-		SoundController alternate = SoundController("SoundController_Alternate");
-		Add<PlayEnemyKillSound>(Obj("Kill"));
-		Engine.Step();
-		Assert.Equal("EnemyKill0", Playing(alternate));
+		Engine.Load("Game");
+		Engine.Step(2);
+		Assert.Equal("Background0,Voice0", Playing(Find<SoundController>("SoundController_Alternate")));
+		Assert.Equal("", Playing(Find<SoundController>("SoundController")));
 		Assert.Empty(Engine.Errors);
 	}
 
