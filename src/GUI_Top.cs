@@ -11,7 +11,7 @@ public class GUI_Top : MonoBehaviour {
 		string scoreString			= GLOBAL.POINTS.ToString("N0");
 		pointsText.text				= "Score: "+scoreString.Replace(",", ".");
 		
-		TimeSpan gameTime			= TimeSpan.FromSeconds (GLOBAL.TIMER);
+		TimeSpan gameTime			= TimeSpan.FromSeconds (Math.Round(GLOBAL.TIMER, 3));
 		// Shows tenths of a second, for example 75.34 s shows as 1:15.3. Hours are dropped.
 		string timerString			= string.Format("{0:D1}:{1:D2}.{2:D1}", gameTime.Minutes, gameTime.Seconds, gameTime.Milliseconds / 100);
 		timerText.text				= "Time: "+timerString;

@@ -75,7 +75,7 @@ public class GameOverInterface : MonoBehaviour {
 		labelHighscore.text = score_string.Replace(",",".");
 
 //  Time
-		TimeSpan _ts = TimeSpan.FromSeconds(GLOBAL.TIMER);
+		TimeSpan _ts = TimeSpan.FromSeconds(Math.Round(GLOBAL.TIMER, 3));
 
 		// Minutes come from TimeSpan.Minutes, so whole hours drop out; 754.3 s shows as "12:34.3".
 		labelTime.text = string.Format("{0:D1}:{1:D2}.{2:D1}", 

@@ -24,7 +24,7 @@ public class StatsTextFromVariable : MonoBehaviour {
 				variableString			= variableFloat.ToString("N0");
 				gameObject.GetComponent<TextMesh>().text = variableString.Replace(",", ".");
 			}else{
-				TimeSpan gameTime		= TimeSpan.FromSeconds (variableFloat);
+				TimeSpan gameTime		= TimeSpan.FromSeconds (Math.Round(variableFloat, 3));
 				gameObject.GetComponent<TextMesh>().text = string.Format("{0:D1}:{1:D2}.{2:D1}", gameTime.Minutes, gameTime.Seconds, gameTime.Milliseconds / 100);
 			}
 		}

@@ -161,11 +161,11 @@ public class ProgressTests : GameTest
 	public void StatsLabelsShowGroupedCountsAndTimes()
 	{
 		SaveGame.SetInt("ENEMIESKILLED", 1234);
-		SaveGame.SetFloat("TIME", 75.3f);
+		SaveGame.SetFloat("TIME", 122.6f);
 		TextMesh kills = Add<StatsTextFromVariable>(Label("Kills").gameObject, s => s.variable = "ENEMIESKILLED").GetComponent<TextMesh>();
 		TextMesh time = Add<StatsTextFromVariable>(Label("Time").gameObject, s => { s.variable = "TIME"; s.type = "float"; s.isTimerVariable = true; }).GetComponent<TextMesh>();
 		Engine.Step();
 		Assert.Equal("1.234", kills.text);
-		Assert.Equal("1:15.3", time.text);
+		Assert.Equal("2:02.6", time.text);
 	}
 }

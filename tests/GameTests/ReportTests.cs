@@ -5,11 +5,11 @@ using Xunit;
 
 public class ReportTests : GameTest
 {
-	/// <summary>A round that ended with 12345 points at 45.34 s and 7 kills, with missions 1 to 3 active.</summary>
+	/// <summary>A round that ended with 12345 points at 754.3 s and 7 kills, with missions 1 to 3 active.</summary>
 	static void RoundEnded()
 	{
 		GLOBAL.POINTS = 12345;
-		GLOBAL.TIMER = 45.34f;
+		GLOBAL.TIMER = 754.3f;
 		GLOBAL.ENEMYKILLPERROUND = 7;
 		for (int i = 1; i <= 3; i++) SaveGame.SetInt("ACTIVEMISSION" + i, i);
 	}
@@ -24,17 +24,16 @@ public class ReportTests : GameTest
 		Engine.Step();
 
 		Assert.Equal("12.345", Find<TextMesh>("LabelHighscore").text);
-		Assert.Equal("0:45.3", Find<TextMesh>("LabelTime").text);
+		Assert.Equal("12:34.3", Find<TextMesh>("LabelTime").text);
 		Assert.Equal("7", Find<TextMesh>("LabelEnemyKill").text);
 		SaveGame.DeleteAll();
 		SaveGame.Load();
 		Assert.Equal(12345, SaveGame.GetInt("HIGHSCORE"));
 		Assert.Equal(1, SaveGame.GetInt("GAMESPLAYED"));
-		// mission 1 (x128) is done: it pays its stars, and slot 1 gets the mission after the highest active one
-		Assert.Equal(1, SaveGame.GetInt("MISSION1"));
-		Assert.Equal(0, SaveGame.GetInt("MISSION2"));
-		Assert.Equal(4, SaveGame.GetInt("ACTIVEMISSION1"));
-		Assert.Equal(2 + MissionsListener.GetMissionStars(1), SaveGame.GetInt("XP"));
+		// missions 1 (x128) and 3 (a minute) are done: they pay their stars, and their slots get the missions after the highest active one
+		Assert.Equal((1, 0, 1), (SaveGame.GetInt("MISSION1"), SaveGame.GetInt("MISSION2"), SaveGame.GetInt("MISSION3")));
+		Assert.Equal((4, 5), (SaveGame.GetInt("ACTIVEMISSION1"), SaveGame.GetInt("ACTIVEMISSION3")));
+		Assert.Equal(2 + MissionsListener.GetMissionStars(1) + MissionsListener.GetMissionStars(3), SaveGame.GetInt("XP"));
 		Assert.Equal(1, SaveGame.GetInt("PERK_AIMSHOT_UNLOCKED"));
 		// the first finished game unlocks the aim-shot perk: its panel shows and time stops until OK
 		Assert.Equal(0f, Time.timeScale);

@@ -43,13 +43,13 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Null(GameObject.Find("PauseMissions"));
 		Assert.Null(GameObject.Find("EnemySpawnpoint_Standard"));
 
-		Engine.Run(17.1f);
+		Engine.Run(19.8f);
 		Assert.NotNull(GameObject.Find("EnemySpawnpoint_Standard"));
 		Assert.Equal((3, 7, 2), (GLOBAL.DIFFICULTYLEVEL, GLOBAL.MAXENEMYINSTANCES, GLOBAL.BASICMULTIPLIER));
-		Assert.Equal("Time: 0:17.1", time.text);
+		Assert.Equal("Time: 0:19.8", time.text);
 
 		GLOBAL.POINTS = 12345;
-		Engine.Run(17f);
+		Engine.Run(14.3f);
 		Assert.Equal((5, 4), (GLOBAL.DIFFICULTYLEVEL, GLOBAL.BASICMULTIPLIER));
 		Assert.Equal("Score: 12.345", score.text);
 		Assert.Contains("Difficulty: 5", Find<GUIText>("GameGUI").text);
