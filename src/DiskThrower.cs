@@ -328,7 +328,7 @@ public class DiskThrower : MonoBehaviour {
 						angle = 95f;
 						angleManipulation = 1;
 					}
-				}else if(angle >= 180f && angle > 265f || angle < 0f){
+				}else if(angle >= 180f && angle > 265f || angle <= 0f){
 					angle = 265f;
 					angleManipulation = -1;
 				}

@@ -82,6 +82,14 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal((2, 3), (GLOBAL.DISKCOUNT, GLOBAL.DISKSUSEDPERROUND));
 		Engine.Run(0.5f);
 		Assert.True(GLOBAL.WALLSHOTSPERROUND > walls);
+
+		// straight below the launcher is clamped to an edge, and that disk comes back too
+		Engine.Run(7f);
+		Assert.Equal(0, GLOBAL.DISKCOUNT);
+		Throw(new Vector3(0f, -80f, 0f));
+		Assert.Equal(265f, Find<DiskThrower>("DiskThrower").angle);
+		Engine.Run(10f); // at the edge's 5 degree slope it climbs the field wall to wall
+		Assert.Equal((0, false), (GLOBAL.DISKCOUNT, GLOBAL.GAMEOVER));
 	}
 
 	// 10 Items
