@@ -63,6 +63,7 @@ public class RoundTests : GameTest, IDisposable
 		Engine.Step();
 		GLOBAL.MAXENEMYINSTANCES = 1;
 		GameObject enemy = Await("Enemy_StopStart(Clone)");
+		GLOBAL.MAXENEMYCOUNT = 0; // no other enemy is in the way or ends the round
 		int slot = (int)enemy.transform.position.x / GLOBAL.XCOORDINATESFACTOR;
 		Assert.DoesNotContain(slot, Controller.coordinates);
 
