@@ -22,6 +22,7 @@ public static partial class Scenes
 	public static void GameOver()
 	{
 		SoundController();
+		SoundController("SoundController_Alternate");
 		GameObject normal = Obj("ViewNormal"), bonus = Obj("ViewBonusUnlocked", 0f, 120f);
 		GameObject stats = Obj("StatsGroup", 0f, 33f, normal);
 		TextMesh score = Label("LabelHighscore", 0f, 0f, stats), time = Label("LabelTime", 0f, -5f, stats), kills = Label("LabelEnemyKill", 0f, -10f, stats);
@@ -39,6 +40,14 @@ public static partial class Scenes
 		GameObject perks = Obj("Perks", 0f, 0f, bonus);
 		GameObject aim = Quad("Perk_Aimshot", 0f, 0f, perks), slow = Quad("Perk_Slowbounce", 0f, 0f, perks);
 		GameObject gauge = Quad("Perk_ItemGauge", 0f, 0f, perks), firewall = Quad("Perk_Firewall", 0f, 0f, perks);
+		// the interface starts first: its perk unlocks are stored by the controller's closing Save
+		Add<GameOverInterface>(Obj("GameOverInterface"), r =>
+		{
+			r.labelHighscore = score; r.labelTime = time; r.labelEnemyKill = kills;
+			r.championPlane = champion; r.activeMissions = active; r.missionsGroup = missions;
+			r.ViewNormal = normal; r.ViewBonusUnlocked = bonus; r.Perks = perks;
+			r.Perk_Slowbounce = slow; r.Perk_ItemGauge = gauge; r.Perk_Firewall = firewall;
+		});
 		GameObject report = Obj("GameOverController");
 		Sound(report);
 		Add<GameOverController>(report, c =>
@@ -46,13 +55,6 @@ public static partial class Scenes
 			c.ButtonMenu = menu; c.ButtonReplay = replay; c.ButtonRight = right; c.ButtonTwitter = twitter; c.ButtonTwitterTweet = tweet;
 			c.StatsGroup = stats; c.LabelTwitterSuccess = success; c.FadeOutObject = Fader();
 			c.ViewNormal = normal; c.ViewBonusUnlocked = bonus; c.Perks = perks; c.Perk_Aimshot = aim;
-		});
-		Add<GameOverInterface>(Obj("GameOverInterface"), r =>
-		{
-			r.labelHighscore = score; r.labelTime = time; r.labelEnemyKill = kills;
-			r.championPlane = champion; r.activeMissions = active; r.missionsGroup = missions;
-			r.ViewNormal = normal; r.ViewBonusUnlocked = bonus; r.Perks = perks;
-			r.Perk_Slowbounce = slow; r.Perk_ItemGauge = gauge; r.Perk_Firewall = firewall;
 		});
 		Add<GameOverVoiceController>(Obj("GameOverVoiceController"));
 	}

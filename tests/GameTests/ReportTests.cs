@@ -52,6 +52,29 @@ public class ReportTests : GameTest
 	}
 
 	[Fact]
+	public void AReportAcrossLevel3WithTheAlternateVoiceSavesTheSlowBouncePerkForTheNextLaunch()
+	{
+		RoundEnded();
+		STATS.XP = MissionsListener.GetLevelXP(3) - MissionsListener.GetMissionStars(3); // mission 3 (a minute) pays the rest
+		SaveGame.SetInt("PERK_AIMSHOT_UNLOCKED", 1);
+		PlayerPrefs.SetInt("AlternateVoice", 1);
+		Engine.Load("GameOver");
+		Engine.Step();
+		Assert.True(GameObject.Find("Perk_Slowbounce").active);
+		Assert.True(GameObject.Find("SoundController_Alternate/Voice" + MenuSounds.GameReport_Upgrade).audio.isPlaying);
+		Assert.False(GameObject.Find("SoundController/Voice" + MenuSounds.GameReport_Upgrade).audio.isPlaying);
+		Assert.Empty(Engine.Errors);
+
+		Launch();
+		Engine.Load("LoadingStart");
+		Engine.Step(2);
+		Assert.Equal(1, SaveGame.GetInt("PERK_SLOWBOUNCE_UNLOCKED"));
+		Engine.Load("ItemMenu");
+		Tap("ButtonSlowBounce");
+		Assert.True(GLOBAL.STARTUPITEM4);
+	}
+
+	[Fact]
 	public void MenuAndReplayFadeOutThenLoadTheirScene()
 	{
 		foreach (var (button, level) in new[] { ("ButtonMenu", "MainMenu"), ("ButtonReplay", "ItemMenu") })
