@@ -22,7 +22,7 @@ public class AchievementController : MonoBehaviour {
 	
 	void ProcessAuthentication (bool success) {
 		// These status texts only show if the callback arrives before the scene changes.
-		loadingText.text = "Authenticating user ...";
+		if (loadingText) loadingText.text = "Authenticating user ...";
 		if (success) {
 			Debug.Log ("Social: Authenticated, checking achievements");
 			// Achievements and descriptions are requested one after the other, and either may
@@ -41,7 +41,7 @@ public class AchievementController : MonoBehaviour {
 	/// Only logs the achievement list.
 	/// </summary>
 	void ProcessLoadedAchievements (UnityEngine.SocialPlatforms.IAchievement[] achievements) {
-		loadingText.text = "Loading achievements ...";
+		if (loadingText) loadingText.text = "Loading achievements ...";
 		if (achievements.Length == 0)
 			Debug.Log ("Social: No achievements found");
 		else {
@@ -60,7 +60,7 @@ public class AchievementController : MonoBehaviour {
 	/// Only logs the descriptions.
 	/// </summary>
 	void HandleAchievementDescriptionsLoaded (UnityEngine.SocialPlatforms.IAchievementDescription[] achievementDescriptions) {
-		loadingText.text = "Loading achievement data ...";
+		if (loadingText) loadingText.text = "Loading achievement data ...";
 		if (achievementDescriptions.Length == 0)
 			Debug.Log ("Social: No achievement descriptions found");
 		else {

@@ -268,6 +268,7 @@ public class DiskThrower : MonoBehaviour {
 							break;
 						case "ButtonReplayOK":
 							SoundControllerObject.PlaySound_Other(0);
+							clickedPauseButton = true;
 							GLOBAL.GAMEPAUSED = false;
 							Time.timeScale = 1.0F;
 							// A player who has never finished a game goes to the tutorial.
@@ -291,7 +292,7 @@ public class DiskThrower : MonoBehaviour {
 				}
 			}
 			//Handle Item-Button-Hit on Keyboard
-			if(GLOBAL.ITEMREADY){ 
+			if(GLOBAL.ITEMREADY && !GLOBAL.GAMEPAUSED){ 
 				// Clicking the launcher itself triggers the item. The same flag also stops that
 				// click from throwing a disk.
 				if(Input.GetKeyUp(KeyCode.Space) || launchItemThroughClick){//Space
@@ -371,8 +372,8 @@ public class DiskThrower : MonoBehaviour {
 					diskForce += 1000f;
 				}
 			}
-			// A throw is skipped when the release opened the pause menu or fired an item, or when
-			// the disk limit is reached.
+			// A throw is skipped when the release opened the pause menu, confirmed a replay or fired
+			// an item, or when the disk limit is reached.
 			if(Input.GetMouseButtonUp(0) && GLOBAL.DISKCOUNT < GLOBAL.MAXDISKCOUNT && !launchItemThroughClick && !GLOBAL.GAMEPAUSED && !clickedPauseButton){
 				GameObject newDisk;
 				if(itemPowerDisks){
@@ -411,6 +412,8 @@ public class DiskThrower : MonoBehaviour {
 				whichDisk = !whichDisk;
 				diskForce = 0.0f;
 			}
+			// A release that threw nothing drops the force held for it.
+			if(Input.GetMouseButtonUp(0)){ diskForce = 0.0f; }
 			// Click flags last only one frame.
 			launchItemThroughClick = false;
 			clickedPauseButton = false;

@@ -264,7 +264,7 @@ public class GameOverInterface : MonoBehaviour {
 			{
 				_statusGreen.SetActiveRecursively(false);
 				_statusRed.SetActiveRecursively(false);
-				_stars.SetActiveRecursively(false);
+				if (_stars) _stars.SetActiveRecursively(false);
 			}
 		}
 	}

@@ -65,10 +65,11 @@ public class ItemMenuController : MonoBehaviour {
 		if (Input.GetMouseButtonUp(0) && !clicked) {
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			// RaycastAll returns every collider along the ray, so a button and its label plane can
-			// both be hit by one tap. That toggles the perk twice.
+			// both be hit by one tap. The perk is toggled for the first of them only.
 			hits = Physics.RaycastAll(ray, Mathf.Infinity);
+			bool perkToggled = false;
 			 
-			for ( int i = 0; i < hits.Length; i++ )
+			for ( int i = 0; i < hits.Length && !perkToggled; i++ )
 			{
 				switch (hits[i].transform.name) {
 				case "ButtonFirewall":
@@ -76,6 +77,7 @@ public class ItemMenuController : MonoBehaviour {
 					if (GLOBAL.STARTUPITEM1_UNLOCKED == 1)
 					{
 						if (!GLOBAL.DISABLESOUND) audio.Play();
+						perkToggled = true;
 						if (GLOBAL.STARTUPITEM1)
 						{
 							GLOBAL.STARTUPITEM1 = false;
@@ -93,6 +95,7 @@ public class ItemMenuController : MonoBehaviour {
 					if (GLOBAL.STARTUPITEM2_UNLOCKED == 1)
 					{
 						if (!GLOBAL.DISABLESOUND) audio.Play();
+						perkToggled = true;
 						if (GLOBAL.STARTUPITEM2)
 						{
 							GLOBAL.STARTUPITEM2 = false;
@@ -110,6 +113,7 @@ public class ItemMenuController : MonoBehaviour {
 					if (GLOBAL.STARTUPITEM3_UNLOCKED == 1)
 					{
 						if (!GLOBAL.DISABLESOUND) audio.Play();
+						perkToggled = true;
 						if (GLOBAL.STARTUPITEM3)
 						{
 							GLOBAL.STARTUPITEM3 = false;
@@ -127,6 +131,7 @@ public class ItemMenuController : MonoBehaviour {
 					if (GLOBAL.STARTUPITEM4_UNLOCKED == 1)
 					{
 						if (!GLOBAL.DISABLESOUND) audio.Play();
+						perkToggled = true;
 						if (GLOBAL.STARTUPITEM4)
 						{
 							GLOBAL.STARTUPITEM4 = false;

@@ -84,8 +84,8 @@ public class MissileControl : MonoBehaviour {
 			GameObject shine = Instantiate(explosionShine, allMissiles[id].gameObject.transform.position, allMissiles[id].gameObject.transform.rotation) as GameObject;
 			Destroy(allMissiles[id].gameObject);
 		}
-		allMissiles.Remove(id);
-		// Counted even if the id was already gone, so a duplicate queue entry counts twice.
+		// Counted only for a missile still held, so a duplicate queue entry counts once.
+		if(!allMissiles.Remove(id)) return;
 		GLOBAL.MISSILESSHOTPERROUND += 1;
 		STATS.ENEMIESKILLED_MISSILES						+= 1;
 		

@@ -56,10 +56,9 @@ public class MissionsContentController : MonoBehaviour {
 			}
 			else
 			{
-				// The empty-slot branch does not check _stars for null, unlike the branch above.
 				_statusGreen.SetActiveRecursively(false);
 				_statusRed.SetActiveRecursively(false);
-				_stars.SetActiveRecursively(false);
+				if (_stars) _stars.SetActiveRecursively(false);
 			}
 		}
 	}

@@ -203,7 +203,7 @@ public class SaveGame : ScriptableObject {
 			return null;
 		}
 
-		Stream dataFile = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None);
+		using (Stream dataFile = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None))
 		if (dataFile != null)
 		{
 			if(dataFile.Length > 0)

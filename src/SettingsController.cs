@@ -141,7 +141,7 @@ GLOBAL.DISABLESOUND_BG = true;
 PlayerPrefs.SetInt("DisableSound", 1);
 PlayerPrefs.Save();
 Debug.Log("Disabled sound");
-if (!GLOBAL.DISABLESOUND_BG) {
+if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }
 // bgSoundObject comes from a name lookup in Start. This needs an object named
@@ -156,7 +156,7 @@ GLOBAL.DISABLESOUND_BG = false;
 PlayerPrefs.SetInt("DisableSound", 0);
 PlayerPrefs.Save();
 Debug.Log("Enabled sound");
-if (!GLOBAL.DISABLESOUND_BG) {
+if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }
 bgSoundObject.audio.Play();

@@ -42,6 +42,7 @@ public TextMesh objMyRank;
 public TextMesh objMyName;
 public TextMesh objMyScore;
 private int pagePersonal = 1;
+private int loadsStarted;
 
 void Start() {
 StartCoroutine(GetHighscores(1, pagingDelay));
@@ -132,6 +133,7 @@ clicked = false;
 }
 
 IEnumerator GetHighscores(int page, float pagingDelay) {
+int load = ++loadsStarted;
 LoadingText.text = "Loading ...";
 // The short wait lets the press animation run before the table is cleared.
 yield return new WaitForSeconds(pagingDelay);
@@ -145,6 +147,8 @@ Destroy(child.gameObject);
 // The device id lets the server report this device's own rank with every page.
 WWW highscoresWWW = new WWW("http://www.norteto.example/highscores/xml.php?id=" + SystemInfo.deviceUniqueIdentifier + "&page=" + page);
 yield return highscoresWWW;
+// A load started after this one owns the table, so this one's answer is dropped.
+if (load != loadsStarted) yield break;
 
 // On a network error, only the paging label and the loading text are updated below.
 if (highscoresWWW.error == null) {

@@ -175,9 +175,10 @@ public class TwitterAuth : MonoBehaviour {
 			// Keeps at most 7 characters, e.g. "12345678" shows as "1234567".
 			if (TwitterPINString.Length > 7)
 				TwitterPINString = TwitterPINString.Substring(0,7);
-			// An empty entry shows the placeholder "PIN", which also becomes the value sent.
+			// An empty entry shows the placeholder "PIN"; nothing is sent for it.
 			if (string.IsNullOrEmpty(TwitterPINString))
-			TwitterPINString = "PIN";
+			TwitterPIN.text = "PIN";
+			else
 			TwitterPIN.text = TwitterPINString;
 		}		
 	}

@@ -149,6 +149,9 @@ public static partial class Scenes
 	{
 		GameObject firewall = Button("ButtonFirewall", -15f, 20f), gauge = Button("ButtonItemGauge", 15f, 20f);
 		GameObject aim = Button("ButtonAimShot", -15f, 0f), bounce = Button("ButtonSlowBounce", 15f, 0f);
+		// each perk's label plane lies under its button and overlaps the button's lower edge
+		foreach (GameObject b in new[] { firewall, gauge, aim, bounce })
+			Add<BoxCollider>(Obj(b.name.Replace("Button", "ItemLabelPlane_"), b.transform.position.x, b.transform.position.y - 2f), c => c.size = new Vector3(12f, 2f, 1f));
 		GameObject back = Button("ButtonBack", -20f, -40f), start = Button("ButtonStart", 20f, -40f);
 		GameObject controller = Obj("ItemMenuController");
 		Sound(controller);

@@ -102,6 +102,7 @@ public class HighscoreTests : GameTest
 		PlayerPrefs.SetString("PlayerName", "Me");
 		Engine.AddScene("THEList", TheList);
 		Engine.Load("THEList");
+		Engine.MouseMove(30f, -45f); Engine.MouseUp(); // Personal, tapped as the list opens, loads page 1 again
 		Engine.Run(0.3f);
 
 		AssertPage("1 / 2", 15, true);

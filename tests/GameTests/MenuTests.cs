@@ -146,7 +146,7 @@ public class MenuTests : GameTest
 		Tap("ButtonAimShot");
 		Assert.True(GLOBAL.STARTUPITEM3);
 		Assert.Equal(0.5f, U("ButtonAimShot"));
-		Tap("ButtonAimShot");
+		Engine.Click(-15f, -1.5f); // where the button and its label plane overlap: one toggle
 		Assert.False(GLOBAL.STARTUPITEM3);
 		Assert.Equal(0f, U("ButtonAimShot"));
 		Tap("ButtonFirewall");

@@ -152,6 +152,7 @@ public class ProgressTests : GameTest
 
 		SaveGame.SetInt("ACTIVEMISSION1", 0); SaveGame.SetInt("ACTIVEMISSION2", 0);
 		Engine.Load("Missions");
+		GameObject.Find("1ActiveMissionStars").name = "NoStars"; // an empty slot whose stars the scene lacks
 		Engine.Step();
 		Assert.True(Shown("ChampionPlane") && !Shown("ActiveMissions"));
 		Assert.Empty(Engine.Errors);

@@ -58,7 +58,9 @@ public class ReportTests : GameTest
 		STATS.XP = MissionsListener.GetLevelXP(3) - MissionsListener.GetMissionStars(3); // mission 3 (a minute) pays the rest
 		SaveGame.SetInt("PERK_AIMSHOT_UNLOCKED", 1);
 		PlayerPrefs.SetInt("AlternateVoice", 1);
+		SaveGame.SetInt("ACTIVEMISSION2", 0);
 		Engine.Load("GameOver");
+		GameObject.Find("2ActiveMissionStars").name = "NoStars"; // an empty slot whose stars the scene lacks
 		Engine.Step();
 		Assert.True(GameObject.Find("Perk_Slowbounce").active);
 		Assert.True(GameObject.Find("SoundController_Alternate/Voice" + MenuSounds.GameReport_Upgrade).audio.isPlaying);
