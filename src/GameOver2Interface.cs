@@ -169,7 +169,7 @@ public class GameOver2Interface : MonoBehaviour
 			{
 				l.SetActiveRecursively(false);
 				r.SetActiveRecursively(false);
-				s.SetActiveRecursively(false);
+				if (s) s.SetActiveRecursively(false);
 			}
 		}
 	}

@@ -45,6 +45,7 @@ public class ProgressTests : GameTest
 		SaveGame.SetInt("ACTIVEMISSION1", 1);
 		GLOBAL.OLDXP = 7; STATS.XP = 9;
 		Engine.Load("GameOver2");
+		GameObject.Find("2ActiveMissionStars").name = "NoStars"; // an empty slot whose stars the scene lacks
 		Engine.Step();
 		TextMesh title = Find<TextMesh>("PlayerTitle");
 		Assert.Equal("Hobbyist", title.text);
