@@ -12,13 +12,13 @@ public class Encryption : ScriptableObject {
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes(GLOBAL.ENCRYPTIONKEY);
 		// 256-AES key
 		byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
-		RijndaelManaged rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
+		RijndaelManaged rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
 		// http://msdn.microsoft.com/en-us/library/system.security.cryptography.ciphermode.aspx
-		rDel.Padding = PaddingMode.PKCS7;
+		rijndael.Padding = PaddingMode.PKCS7;
 		// better lang support
-		ICryptoTransform cTransform = rDel.CreateEncryptor();
+		ICryptoTransform cTransform = rijndael.CreateEncryptor();
 		// Padding always adds 1 to 16 bytes. 5 bytes of text become 16, which is 24 Base64 chars;
 		// an empty string gives one full block.
 		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0,toEncryptArray.Length);
@@ -28,15 +28,15 @@ public class Encryption : ScriptableObject {
 	public static string Decrypt(string toDecrypt) {
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes(GLOBAL.ENCRYPTIONKEY);
 		// AES-256 key
-		byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
-		RijndaelManaged rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
+		byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
+		RijndaelManaged rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
 		// http://msdn.microsoft.com/en-us/library/system.security.cryptography.ciphermode.aspx
-		rDel.Padding = PaddingMode.PKCS7;	
+		rijndael.Padding = PaddingMode.PKCS7;	
 		// better lang support
-		ICryptoTransform cTransform = rDel.CreateDecryptor();
-		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0,toEncryptArray.Length);
+		ICryptoTransform cTransform = rijndael.CreateDecryptor();
+		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0,toDecryptArray.Length);
 		return UTF8Encoding.UTF8.GetString(resultArray);
 	}
 }

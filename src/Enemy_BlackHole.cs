@@ -42,10 +42,10 @@ public class Enemy_BlackHole : MonoBehaviour {
 		explosionShine.transform.position = new Vector3(explosionShine.transform.position.x,explosionShine.transform.position.y,0.5f);
 		explosionShine.GetComponent<PlayEnemyKillSound>().playSound = false;
 		
-		GameObject temp = Instantiate(enemyBlackHole,objTransform.position,Quaternion.identity) as GameObject;
+		GameObject blackHole = Instantiate(enemyBlackHole,objTransform.position,Quaternion.identity) as GameObject;
 		// posID travels with the real black hole so its slot in Controller.coordinatesBlackHole is
 		// given back when that one dies.
-		temp.GetComponent<Enemy_BlackHole_Normal>().posID = posID;
+		blackHole.GetComponent<Enemy_BlackHole_Normal>().posID = posID;
 
 		// No counters change here: ENEMYCOUNT and the spawner count carry over to the new black
 		// hole, which releases them in its OnDestroy.

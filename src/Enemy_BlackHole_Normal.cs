@@ -169,10 +169,10 @@ public class Enemy_BlackHole_Normal : MonoBehaviour {
 				collider.rigidbody.Sleep();
 				collider.transform.parent = objTransform;
 				collider.transform.position = objTransform.position;
-				SphereCollider tt		= GetComponent(typeof(SphereCollider)) as SphereCollider;
+				SphereCollider sphereCollider		= GetComponent(typeof(SphereCollider)) as SphereCollider;
 				// The larger trigger radius lets the loaded hole reach nearby enemies through the
 				// "enemy" branch.
-				tt.radius 				= 1.3f;
+				sphereCollider.radius 				= 1.3f;
 				
 				if(GLOBAL.DIFFICULTYLEVEL >= GLOBAL.MOVINGBLACKHOLES)
 				{

@@ -119,11 +119,11 @@ public class GameOver2Interface : MonoBehaviour
 	{
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject l = GameObject.Find(i + "ActiveMissionStatusGreen");
-			GameObject r = GameObject.Find(i + "ActiveMissionStatusRed");
-			GameObject n = GameObject.Find(i + "ActiveMissionNew");
-			TextMesh m = GameObject.Find(i + "ActiveLabelChallenge").GetComponent<TextMesh>();
-			GameObject s = GameObject.Find(i + "ActiveMissionStars");
+			GameObject statusGreen = GameObject.Find(i + "ActiveMissionStatusGreen");
+			GameObject statusRed = GameObject.Find(i + "ActiveMissionStatusRed");
+			GameObject statusNew = GameObject.Find(i + "ActiveMissionNew");
+			TextMesh label = GameObject.Find(i + "ActiveLabelChallenge").GetComponent<TextMesh>();
+			GameObject starsObject = GameObject.Find(i + "ActiveMissionStars");
 			
 			int missionID = SaveGame.GetInt("ACTIVEMISSION" + i, 0);
 			
@@ -131,45 +131,45 @@ public class GameOver2Interface : MonoBehaviour
 			{
 				if (i == 1)
 				{
-					l.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION1);
-					r.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION1);
-					n.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION1);
+					statusGreen.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION1);
+					statusRed.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION1);
+					statusNew.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION1);
 				}
 				else if (i == 2)
 				{
-					l.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION2);
-					r.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION2);
-					n.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION2);
+					statusGreen.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION2);
+					statusRed.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION2);
+					statusNew.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION2);
 				}
 				else if (i == 3)
 				{
-					l.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION3);
-					r.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION3);
-					n.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION3);
+					statusGreen.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION3);
+					statusRed.SetActiveRecursively(!GLOBAL.ANIMATEACTIVEMISSION3);
+					statusNew.SetActiveRecursively(GLOBAL.ANIMATEACTIVEMISSION3);
 				}
 
-				m.text = MissionsListener.GetMissionDescription(missionID);
+				label.text = MissionsListener.GetMissionDescription(missionID);
 				
-				if(s)
+				if(starsObject)
 				{
 					int stars = MissionsListener.GetMissionStars(missionID);
 					if (stars > 0)
 					{
 						// 1 star gives offset 0, 2 gives 0.25, 3 gives 0.5.
-						s.renderer.material.mainTextureOffset = new Vector2(0, 0.25f * (stars - 1));
+						starsObject.renderer.material.mainTextureOffset = new Vector2(0, 0.25f * (stars - 1));
 					}
 					else
 					{
-						s.SetActiveRecursively(false);
+						starsObject.SetActiveRecursively(false);
 					}
 				}
 				activeMissionsCount = activeMissionsCount + 1;
 			}
 			else
 			{
-				l.SetActiveRecursively(false);
-				r.SetActiveRecursively(false);
-				if (s) s.SetActiveRecursively(false);
+				statusGreen.SetActiveRecursively(false);
+				statusRed.SetActiveRecursively(false);
+				if (starsObject) starsObject.SetActiveRecursively(false);
 			}
 		}
 	}

@@ -65,17 +65,17 @@ public class GameOverController : MonoBehaviour {
 			ButtonTwitter.SetActiveRecursively(false);
 			StatsGroup.transform.localPosition = new Vector3(StatsGroup.transform.localPosition.x, 30f, StatsGroup.transform.localPosition.z);
 			
-			string _POINTS = GLOBAL.POINTS.ToString("N0");
+			string scoreString = GLOBAL.POINTS.ToString("N0");
 			
-			m_Tweet = "I've achieved " + _POINTS.Replace(",",".") + " points in #Diskobolos - Can YOU beat that? Get it from the AppStore: http://www.game-site.example/";	
+			m_Tweet = "I've achieved " + scoreString.Replace(",",".") + " points in #Diskobolos - Can YOU beat that? Get it from the AppStore: http://www.game-site.example/";	
 			StartCoroutine(Twitter.API.PostTweet(m_Tweet, GLOBAL.TWITTER_CONSUMERKEY, GLOBAL.TWITTER_CONSUMERSECRET, m_AccessTokenResponse, new Twitter.PostTweetCallback(OnPostTweet)));
 		}
 	}
 	
 	void Update() {
 		if(Input.GetMouseButtonUp(0)) { if (!clicked) {
-			Ray __ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-	    	hits = Physics.RaycastAll(__ray, Mathf.Infinity);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+	    	hits = Physics.RaycastAll(ray, Mathf.Infinity);
 	
 			for (int i = 0; i<hits.Length; i++) {
 				switch (hits[i].transform.name) {
@@ -251,10 +251,10 @@ public class GameOverController : MonoBehaviour {
 			 false == string.IsNullOrEmpty(m_AccessTokenResponse.Token) &&
 			 false == string.IsNullOrEmpty(m_AccessTokenResponse.TokenSecret) )
 		{
-			string _LoadInfoText = "LoadTwitterUserInfo - succeeded";
-			_LoadInfoText = _LoadInfoText + "\n    UserId : " + m_AccessTokenResponse.UserId;
-			_LoadInfoText = _LoadInfoText + "\n    ScreenName : " + m_AccessTokenResponse.ScreenName;
-			Debug.Log(_LoadInfoText);
+			string message = "LoadTwitterUserInfo - succeeded";
+			message = message + "\n    UserId : " + m_AccessTokenResponse.UserId;
+			message = message + "\n    ScreenName : " + m_AccessTokenResponse.ScreenName;
+			Debug.Log(message);
 			
 			ButtonTwitter.SetActiveRecursively(true);
 			enableTwitterPost = true;

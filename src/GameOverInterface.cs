@@ -67,26 +67,26 @@ public class GameOverInterface : MonoBehaviour {
 		GLOBAL.ANIMATEACTIVEMISSION3 = false;
 		
 // Report highscore		
-		string score_string;
+		string scoreString;
 		
-		score_string = GLOBAL.POINTS.ToString("N0");
+		scoreString = GLOBAL.POINTS.ToString("N0");
 		// "N0" groups thousands with the current culture's separator; the comma is swapped for a
 		// dot, so 12345 shows as "12.345".
-		labelHighscore.text = score_string.Replace(",",".");
+		labelHighscore.text = scoreString.Replace(",",".");
 
 //  Time
-		TimeSpan _ts = TimeSpan.FromSeconds(Math.Round(GLOBAL.TIMER, 3));
+		TimeSpan gameTime = TimeSpan.FromSeconds(Math.Round(GLOBAL.TIMER, 3));
 
 		// Minutes come from TimeSpan.Minutes, so whole hours drop out; 754.3 s shows as "12:34.3".
 		labelTime.text = string.Format("{0:D1}:{1:D2}.{2:D1}", 
-		_ts.Minutes,
-		_ts.Seconds,
-		_ts.Milliseconds / 100);
+		gameTime.Minutes,
+		gameTime.Seconds,
+		gameTime.Milliseconds / 100);
 
 
 // Report EnemyKill
-		score_string = GLOBAL.ENEMYKILLPERROUND.ToString("N0");
-		labelEnemyKill.text = score_string.Replace(",",".");
+		scoreString = GLOBAL.ENEMYKILLPERROUND.ToString("N0");
+		labelEnemyKill.text = scoreString.Replace(",",".");
 
 // Check Active Missions and add XP
 		int _playerLevel = MissionsListener.GetPlayerLevel(STATS.XP);

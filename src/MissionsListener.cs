@@ -21,19 +21,19 @@ public class MissionsListener : ScriptableObject {
 	/// </summary>
 	public static bool GetMissionStatus(int id){
 
-		int b = SaveGame.GetInt("MISSION"+id, 0); 
-		bool a = false;
+		int status = SaveGame.GetInt("MISSION"+id, 0); 
+		bool accomplished = false;
 		
-		switch(b){
+		switch(status){
 		case 0:
-			a = false;
+			accomplished = false;
 		break;
 		case 1:
-			a = true;
+			accomplished = true;
 		break;
 		}
 		
-		return a;
+		return accomplished;
 	}
 	
 	/// <summary>
