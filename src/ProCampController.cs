@@ -56,15 +56,15 @@ star.renderer.material.mainTextureOffset = new Vector2(0.0f, -0.75f);
 
 }
 
-void LoadLevel1() {
+void LoadLevelStats() {
 Application.LoadLevel("Stats");
 }
 
-void LoadLevel2() {
+void LoadLevelSocial() {
 Application.LoadLevel("Social");
 }
 
-void LoadLevel3() {
+void LoadLevelCredits() {
 Application.LoadLevel("Credits");
 }
 
@@ -84,7 +84,7 @@ case "Button1":
 Button1.GetComponent<UVShifting>().Set(Button1.GetComponent<UVShifting>().xOffsetClicked, Button1.GetComponent<UVShifting>().yOffsetClicked);
 FadeOutObject.GetComponent<FadeInOut>().fadeOut();
 // The scene loads after the fade time, so the fade finishes first.
-Invoke("LoadLevel1", GLOBAL.MENUFADESPEED);
+Invoke("LoadLevelStats", GLOBAL.MENUFADESPEED);
 if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }
@@ -94,7 +94,7 @@ break;
 case "Button2":
 Button2.GetComponent<UVShifting>().Set(Button2.GetComponent<UVShifting>().xOffsetClicked, Button2.GetComponent<UVShifting>().yOffsetClicked);
 FadeOutObject.GetComponent<FadeInOut>().fadeOut();
-Invoke("LoadLevel2", GLOBAL.MENUFADESPEED);
+Invoke("LoadLevelSocial", GLOBAL.MENUFADESPEED);
 if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }
@@ -104,7 +104,7 @@ break;
 case "Button3":
 Button3.GetComponent<UVShifting>().Set(Button3.GetComponent<UVShifting>().xOffsetClicked, Button3.GetComponent<UVShifting>().yOffsetClicked);
 FadeOutObject.GetComponent<FadeInOut>().fadeOut();
-Invoke("LoadLevel3", GLOBAL.MENUFADESPEED);
+Invoke("LoadLevelCredits", GLOBAL.MENUFADESPEED);
 if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }

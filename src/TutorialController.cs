@@ -26,7 +26,7 @@ ButtonRight.SetActiveRecursively(true);
 ButtonStart.SetActiveRecursively(false);
 }
 
-void LoadLevelItemMenu() {
+void LoadLevelGame() {
 // The integer Range excludes its upper bound, so the position is 1 to 6.
 GLOBAL.BARRICADESPOSITION = Random.Range(1, 7);
 GLOBAL.FIRSTPLAY = true;
@@ -57,7 +57,7 @@ switch(hits[i].transform.name) {
 case "ButtonStart":
 ButtonStart.GetComponent<UVShifting>().Set(ButtonStart.GetComponent<UVShifting>().xOffsetClicked, ButtonStart.GetComponent<UVShifting>().yOffsetClicked);
 FadeOutObject.GetComponent<FadeInOut>().fadeOut();
-Invoke("LoadLevelItemMenu", GLOBAL.MENUFADESPEED);
+Invoke("LoadLevelGame", GLOBAL.MENUFADESPEED);
 if (!GLOBAL.DISABLESOUND) {
 audio.Play();
 }
