@@ -23,7 +23,7 @@ public class Barricade : MonoBehaviour {
 		objPulsating				= gameObject.GetComponent<Pulsating>();
 		// The collider stays off until makeBarricadeSolid, so a barricade that is still fading in
 		// blocks nothing.
-		base.gameObject.collider.enabled = false;
+		gameObject.collider.enabled = false;
 		switch(GLOBAL.BARRICADESPOSITION){
 			case 1:
 				startOffset 		= -23f;
@@ -80,7 +80,7 @@ public class Barricade : MonoBehaviour {
 			objPulsating.minAlpha 		= 0.15f;
 			objPulsating.maxAlpha 		= 0.3f;
 			objPulsating.alphaChange 	= 0.0025f;
-			base.gameObject.collider.enabled = false;
+			gameObject.collider.enabled = false;
 			makeVisible 				= true;
 		}else if(objTransform.position.y >= -20f && hitByInterrupt == false && makeVisible == true){
 			objPulsating.alphaValue		= 0f;
@@ -103,7 +103,7 @@ public class Barricade : MonoBehaviour {
 		objPulsating.minAlpha 		= 1f;
 		objPulsating.maxAlpha 		= 1f;
 		objPulsating.alphaChange 	= 0.01f;
-		base.gameObject.collider.enabled = true;
+		gameObject.collider.enabled = true;
 	}
 	
 	private void OnTriggerEnter(Collider collider){

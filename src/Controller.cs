@@ -394,7 +394,7 @@ public class Controller : MonoBehaviour {
 					if (tmpMissionStars>0){
 						// The star sheet is stepped by a quarter: 1 star gives offset 0, 3 stars
 						// give 0.5.
-						missionStars.renderer.material.mainTextureOffset = new Vector2(0, (float)0.25*(tmpMissionStars-1));		
+						missionStars.renderer.material.mainTextureOffset = new Vector2(0, 0.25f*(tmpMissionStars-1));		
 					} else {
 						label_missionNumber.text = string.Empty;
 						Destroy(missionStars);

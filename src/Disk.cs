@@ -41,8 +41,7 @@ public class Disk : MonoBehaviour {
 		scoreMultiplier = GLOBAL.BASICMULTIPLIER/2;
 		basicScoreMultiplier = GLOBAL.BASICMULTIPLIER;
 		
-		GameObject missileControlObject = GameObject.Find ("MissileControl");
-		missileControl = missileControlObject.GetComponent<MissileControl>();
+		missileControl = GameObject.Find ("MissileControl").GetComponent<MissileControl>();
 	}
 	
 	
@@ -116,7 +115,7 @@ public class Disk : MonoBehaviour {
 				// its own stats.
 				if (catchedByBlackHole && blackHoleObject != null) {
 					missileControl.InstantiateMissile(missile, transform.position, 5);
-					GameObject shine = Instantiate(explosionShine, gameObject.transform.position, explosionShine.transform.rotation) as GameObject;
+					Instantiate(explosionShine, gameObject.transform.position, explosionShine.transform.rotation);
 					STATS.ENEMIESKILLED++;
 					GLOBAL.ENEMYKILLPERROUND++;
 					STATS.ENEMIESKILLED_BLACKHOLE++;
@@ -169,7 +168,7 @@ public class Disk : MonoBehaviour {
 			if (lastMultiplierGUI)
 				lastMultiplierGUI.transform.localScale = new Vector3(lastMultiplierGUI.transform.localScale.x * 0.8f, 1f, lastMultiplierGUI.transform.localScale.z * 0.8f);
 			// The bounce effect is placed on the wall at the side the disk is on, at x = ±34.5.
-			GameObject wallBounce = Instantiate(wallBounceObject, new Vector3((gameObject.transform.position.x >0) ? 34.5f : -34.5f, transform.position.y, -4f), wallBounceObject.transform.rotation) as GameObject;
+			Instantiate(wallBounceObject, new Vector3((gameObject.transform.position.x >0) ? 34.5f : -34.5f, transform.position.y, -4f), wallBounceObject.transform.rotation);
 			itemGaugeMultiplier = 1;
 			// After the reset above, this is the log of the basic multiplier, not of the combo
 			// that just ended, so the label shown is always the reset value.
@@ -180,13 +179,13 @@ public class Disk : MonoBehaviour {
 			// 1, larger in column 2. For 8, log2 is 3, so row 7-3=4 in column 0.
 			if (scoreMultiplier <= 128) {
 				multiplierGUIObjectUV.xOffsetNormal = 0f;
-				multiplierGUIObjectUV.yOffsetNormal = 7 - (int)(multiplierFactor);
+				multiplierGUIObjectUV.yOffsetNormal = 7 - multiplierFactor;
 			} else if (scoreMultiplier <= 16384) {
 				multiplierGUIObjectUV.xOffsetNormal = 1f;
-				multiplierGUIObjectUV.yOffsetNormal = 14 - (int)(multiplierFactor);
+				multiplierGUIObjectUV.yOffsetNormal = 14 - multiplierFactor;
 			} else if (scoreMultiplier <= GLOBAL.MAXMULTIPLIER) {
 				multiplierGUIObjectUV.xOffsetNormal = 2f;
-				multiplierGUIObjectUV.yOffsetNormal = 21 - (int)(multiplierFactor);
+				multiplierGUIObjectUV.yOffsetNormal = 21 - multiplierFactor;
 			}
 			
 			// Label grows by MULTIPLIERSCALEFACTOR per doubling and is unscaled at log2 = 2. With
@@ -248,13 +247,13 @@ public class Disk : MonoBehaviour {
 				UVShifting multiplierGUIObjectUV = multiplierGUIObject.GetComponent<UVShifting>();
 				if (scoreMultiplier <= 128) {
 					multiplierGUIObjectUV.xOffsetNormal = 0f;
-					multiplierGUIObjectUV.yOffsetNormal = 7 - (int)(multiplierFactor);
+					multiplierGUIObjectUV.yOffsetNormal = 7 - multiplierFactor;
 				} else if (scoreMultiplier <= 16384) {
 					multiplierGUIObjectUV.xOffsetNormal = 1f;
-					multiplierGUIObjectUV.yOffsetNormal = 14 - (int)(multiplierFactor);
+					multiplierGUIObjectUV.yOffsetNormal = 14 - multiplierFactor;
 				} else if (scoreMultiplier <= GLOBAL.MAXMULTIPLIER) {
 					multiplierGUIObjectUV.xOffsetNormal = 2f;
-					multiplierGUIObjectUV.yOffsetNormal = 21 - (int)(multiplierFactor);
+					multiplierGUIObjectUV.yOffsetNormal = 21 - multiplierFactor;
 				}
 
 				multiplierGUIObject.transform.localScale = new Vector3(multiplierGUIObject.transform.localScale.x * (1 - 2*GLOBAL.MULTIPLIERSCALEFACTOR + GLOBAL.MULTIPLIERSCALEFACTOR*multiplierFactor), 1f, multiplierGUIObject.transform.localScale.z * (1 - 2*GLOBAL.MULTIPLIERSCALEFACTOR + GLOBAL.MULTIPLIERSCALEFACTOR*multiplierFactor));

@@ -436,8 +436,7 @@ public class DiskThrower : MonoBehaviour {
 			if(GLOBAL.ITEMGAUGE < 0){
 				GLOBAL.ITEMGAUGE = 0;
 			}
-			GameObject MissileControl = GameObject.Find("MissileControl");
-			MissileControl.GetComponent<MissileControl>().DestroyMissile(collider.gameObject.name);
+			GameObject.Find("MissileControl").GetComponent<MissileControl>().DestroyMissile(collider.gameObject.name);
 		}
 	}
 }

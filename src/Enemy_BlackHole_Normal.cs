@@ -57,8 +57,7 @@ public class Enemy_BlackHole_Normal : MonoBehaviour {
 		
 		enemySpawnerObject		= GameObject.Find("EnemySpawnpoint_BlackHole");
 
-		var control 			= GameObject.Find ("MissileControl");
-		missileControl 			= control.GetComponent<MissileControl>();
+		missileControl 			= GameObject.Find ("MissileControl").GetComponent<MissileControl>();
 	}
 	
 	void Update () 
@@ -246,10 +245,9 @@ public class Enemy_BlackHole_Normal : MonoBehaviour {
 	    var transforms = startingObject.GetComponentsInChildren<Transform>();
 	    foreach (var item in transforms) 
 		{
-	        var t = item as Transform;
-	        if (t.gameObject.tag == tagToFind) 
+	        if (item.gameObject.tag == tagToFind) 
 			{
-	            return t.gameObject;
+	            return item.gameObject;
 	        }
 	    }
 	

@@ -30,8 +30,7 @@ public class Enemy_Rabbid : MonoBehaviour
 		InvokeRepeating("getDirection", 1f, 1f);
 		enemySpawnerObject		= GameObject.Find(enemySpawnerObjectName);
 
-		var control 			= GameObject.Find ("MissileControl");
-		missileControl 			= control.GetComponent<MissileControl>();
+		missileControl 			= GameObject.Find ("MissileControl").GetComponent<MissileControl>();
 		// Spawn x is truncated to an int so it can be turned back into a slot index in OnDestroy.
 		xCoordSpawned 			= (int)gameObject.rigidbody.position.x;
 		

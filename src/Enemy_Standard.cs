@@ -23,8 +23,7 @@ public class Enemy_Standard : MonoBehaviour {
 		objTransform 			= gameObject.transform;
 		enemySpawnerObject	= GameObject.Find("EnemySpawnpoint_Standard");
 
-		var control = GameObject.Find ("MissileControl");
-		missileControl = control.GetComponent<MissileControl>();
+		missileControl = GameObject.Find ("MissileControl").GetComponent<MissileControl>();
 		// Truncated to int; OnDestroy divides it by XCOORDINATESFACTOR to free the spawn slot.
 		xCoordSpawned 			= (int)gameObject.rigidbody.position.x;
 		

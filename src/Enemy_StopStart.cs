@@ -35,8 +35,7 @@ public class Enemy_StopStart : MonoBehaviour
 		
 		enemySpawnerObject		= GameObject.Find("EnemySpawnpoint_StopStart");
 		
-		var control 				= GameObject.Find ("MissileControl");
-		missileControl 			= control.GetComponent<MissileControl>();
+		missileControl 			= GameObject.Find ("MissileControl").GetComponent<MissileControl>();
 		// The int cast also fixes the zigzag centre: x is rebuilt from this value, so a spawn at
 		// 3.7 snaps to 3.
 		xCoordSpawned 			= (int)gameObject.rigidbody.position.x;

@@ -20,8 +20,7 @@ public class MissileControl : MonoBehaviour {
 	public GameObject explosionShine;
 	
 	void Start () {
-		var disk = GameObject.Find ("DiskThrower");
-		target = disk.transform;
+		target = GameObject.Find ("DiskThrower").transform;
     }
 
 	// Update is called once per frame
@@ -81,7 +80,7 @@ public class MissileControl : MonoBehaviour {
 	{
 		if(allMissiles.ContainsKey(id))
 	    {
-			GameObject shine = Instantiate(explosionShine, allMissiles[id].gameObject.transform.position, allMissiles[id].gameObject.transform.rotation) as GameObject;
+			Instantiate(explosionShine, allMissiles[id].gameObject.transform.position, allMissiles[id].gameObject.transform.rotation);
 			Destroy(allMissiles[id].gameObject);
 		}
 		// Counted only for a missile still held, so a duplicate queue entry counts once.

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class OverallBackgroundSound : MonoBehaviour
 {
-	public OverallBackgroundSound ()
-	{}
-	
 	void Start ()
 	{
 		// Keeps the music playing through menu scene changes.
