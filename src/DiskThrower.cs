@@ -74,9 +74,9 @@ public class DiskThrower : MonoBehaviour {
 				GLOBAL.ACTIVATEDITEM = 5;
 				GLOBAL.ITEMGAUGE = 0;
 			}else if(GLOBAL.ITEMGAUGE >= 3 * GLOBAL.ITEMGAUGEACTIVATEATPOINTS * GLOBAL.ITEMGAUGELIMITFACTOR){
-				if(GLOBAL.DIFFICULTYLEVEL >= 13){
+				if(GLOBAL.DIFFICULTYLEVEL >= GLOBAL.ENEMYBARRICADE){
 					// Random.Range with ints excludes the upper bound, so this picks 2, 3 or 4,
-					// and power disks only appear from difficulty 13 on.
+					// and power disks only appear once the barricades come.
 					GLOBAL.ACTIVATEDITEM = Random.Range(2,5);
 				}else{
 					GLOBAL.ACTIVATEDITEM = Random.Range(3,5);

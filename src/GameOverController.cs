@@ -158,7 +158,7 @@ public class GameOverController : MonoBehaviour {
 				Perks.SetActiveRecursively(false);
 				Perk_Aimshot.SetActiveRecursively(true);
 				
-				SoundControllerObject.PlaySound_Voice(3);
+				SoundControllerObject.PlaySound_Voice(MenuSounds.GameReport_Upgrade);
 				
 				Time.timeScale = 0f;
 			}
