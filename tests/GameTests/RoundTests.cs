@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 14: a round in the Game scene, played with the mouse and the space key.</summary>
+/// <summary>A round in the Game scene, played with the mouse and the space key.</summary>
 public class RoundTests : GameTest, IDisposable
 {
 	public void Dispose() => Assert.Empty(Engine.Errors);
@@ -22,7 +22,7 @@ public class RoundTests : GameTest, IDisposable
 		Engine.Step();
 	}
 
-	// 8 Round
+	// Round
 	[Fact]
 	public void TheRoundResetsShowsTheActiveMissionsAndRaisesItsDifficultyStepByStep()
 	{
@@ -55,7 +55,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Contains("Difficulty: 5", Find<GUIText>("GameGUI").text);
 	}
 
-	// 9 Throwing and scoring
+	// Throwing and scoring
 	[Fact]
 	public void AThrownDiskKillsTheEnemyItIsAimedAtScoresBouncesOffWallsAndNoThirdFlies()
 	{
@@ -93,7 +93,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal((0, false), (GLOBAL.DISKCOUNT, GLOBAL.GAMEOVER));
 	}
 
-	// 10 Items
+	// Items
 	[Fact]
 	public void TheInterruptSweepsTheFieldAndThreeDisksLastFifteenSeconds()
 	{
@@ -159,7 +159,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.False(GLOBAL.MISSION25);
 	}
 
-	// 11 Enemies and missiles
+	// Enemies and missiles
 	static GameObject BlackHole()
 	{
 		GLOBAL.ENEMYSTOPSTART = 99;
@@ -202,7 +202,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal(0, GLOBAL.DISKSINBLACKHOLES);
 	}
 
-	// 12 Barricades
+	// Barricades
 	[Fact]
 	public void BarricadesStartAtTheirLayoutOffsetAndOnceSolidStopDisksButNotPowerDisks()
 	{
@@ -226,7 +226,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.True(GLOBAL.MISSION23);
 	}
 
-	// 13 Pause
+	// Pause
 	[Fact]
 	public void PauseStopsTimeAndReplayGoesToTheTutorialBeforeAnyFinishedGame()
 	{
@@ -264,7 +264,7 @@ public class RoundTests : GameTest, IDisposable
 		Assert.Equal("ItemMenu", Application.loadedLevelName);
 	}
 
-	// 14 Game over
+	// Game over
 	[Fact]
 	public void AnEnemyAtTheFinishEndsTheRoundAndGameOverLoadsAfterTheVoice()
 	{
